@@ -73,7 +73,7 @@ namespace UnityEngine
 
 	public class LineRenderer : Renderer
 	{
-		public Vector3[] positions = new Vector3[0];
+		public Vector3[] positions = new Vector3[2];
 		public Color startColor = Color.white, endColor = Color.white;
 		public void SetVertexCount(int count) => System.Array.Resize(ref positions, count);
 		public void SetPosition(int index, Vector3 position) => positions[index] = position;

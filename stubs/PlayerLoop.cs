@@ -93,16 +93,26 @@ namespace UnityEngine
 			}
 			catch (TargetInvocationException e)
 			{
-				System.Console.Error.WriteLine(e.InnerException);
+				Log(e.InnerException);
 				return null;
 			}
 		}
 
+		// As Unity does, an error in a script is logged and the game goes on.
+		static void Log(System.Exception e) => System.Console.Error.WriteLine(e);
+
 		// A coroutine goes on when its WaitForSeconds has passed, or next frame.
 		internal static void Resume(MonoBehaviour owner, IEnumerator routine)
 		{
-			if (routine.MoveNext())
-				coroutines.Add((owner, routine, Time.time + (routine.Current is WaitForSeconds wait ? wait.seconds : Time.deltaTime / 2)));
+			try
+			{
+				if (routine.MoveNext())
+					coroutines.Add((owner, routine, Time.time + (routine.Current is WaitForSeconds wait ? wait.seconds : Time.deltaTime / 2)));
+			}
+			catch (System.Exception e)
+			{
+				Log(e);
+			}
 		}
 
 		static void Remove(Object obj)
