@@ -14,6 +14,7 @@ public class EnemySpawner : MonoBehaviour {
 
 	void Awake()
 	{
+		Enemy.numEnemies = 0;
 		StartCoroutine("Spawn");
 	}
 	
