@@ -34,7 +34,7 @@ public static class MainGame
 		var asteroid = Make("Asteroid", 0, 0);
 		asteroid.AddComponent<Shootable>().explosionPrefab = explosion;
 		asteroid.AddComponent<PowerableScript>();
-		Body(asteroid, 1, 0.5f, 1);
+		Body(asteroid, 10, 0.5f, 1);
 
 		var enemy = Make("Enemy", 0, 0);
 		var enemyScript = enemy.AddComponent<Enemy>();
@@ -47,7 +47,7 @@ public static class MainGame
 		enemy.AddComponent<LineRenderer>();
 		enemy.AddComponent<AudioSource>();
 		enemy.AddComponent<Shootable>().explosionPrefab = explosion;
-		Body(enemy, 1, 1, 1);
+		Body(enemy, 5, 0.2f, 1);
 
 		var tile = Make("Tile", 0, 0).AddComponent<SpriteRenderer>();
 		tile.sprite = Art(20);
