@@ -74,7 +74,8 @@ public static class Host
 			yield return "rope from " + F(rope.firstTarget.transform.position) + " to " + F(rope.secondTarget.transform.position) + (rope.powered ? " powered" : " unpowered");
 		foreach (var enemy in UnityEngine.Object.FindObjectsOfType<Enemy>())
 			yield return "enemy at " + F(enemy.transform.position);
-		yield return "asteroids " + UnityEngine.Object.FindObjectsOfType<Shootable>().Count(s => !s.GetComponent<Turret>());
+		foreach (var asteroid in UnityEngine.Object.FindObjectsOfType<Shootable>().Where(s => !s.GetComponent<Turret>()))
+			yield return "asteroid at " + F(asteroid.transform.position);
 		foreach (var music in UnityEngine.Object.FindObjectsOfType<SoundSystem>())
 			yield return "music level " + music.AudioLevel;
 	}
