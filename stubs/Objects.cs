@@ -131,7 +131,7 @@ namespace UnityEngine
 		Component AddComponent(System.Type type)
 		{
 			foreach (RequireComponent required in type.GetCustomAttributes(typeof(RequireComponent), true))
-				if (GetComponents<Component>().Find(c => required.type.IsInstanceOfType(c)) == null)
+				if (components.Find(c => required.type.IsInstanceOfType(c)) == null)
 					AddComponent(required.type);
 			var component = (Component)System.Activator.CreateInstance(type);
 			component.gameObject = this;
@@ -149,8 +149,6 @@ namespace UnityEngine
 					return found;
 			return null;
 		}
-
-		internal List<T> GetComponents<T>() where T : Component => components.FindAll(c => c is T).ConvertAll(c => (T)c);
 
 		public static GameObject FindGameObjectWithTag(string tag) => PlayerLoop.scene.Find(go => go.tag == tag && go.activeInHierarchy);
 	}
