@@ -39,7 +39,7 @@ public static class MainGame
 		var enemy = Make("Enemy", 0, 0);
 		var enemyScript = enemy.AddComponent<Enemy>();
 		enemyScript.pointerPrefab = pointer;
-		enemyScript.ttt = Make("Marker", 0, 0, enemy.transform);
+		enemyScript.marker = Make("Marker", 0, 0, enemy.transform);
 		var turret = enemy.AddComponent<Turret>();
 		turret.theHead = Make("Head", 0, 0, enemy.transform);
 		turret.theHead.AddComponent<SpriteRenderer>().color = new Color(0.8f, 0.13f, 0.31f, 1);

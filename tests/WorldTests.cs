@@ -21,7 +21,7 @@ public class WorldTests
 		Assert.True(Vector2.Distance(enemy.transform.position, Game.Ship.transform.position) < far - 0.2f);
 		enemy.transform.position = Game.BesideShip(2.5f);
 		var head = enemy.GetComponent<Turret>().theHead.GetComponent<SpriteRenderer>();
-		var marker = enemy.ttt;
+		var marker = enemy.marker;
 		Game.Rope(enemy.transform.position, new Vector3(0, -3));
 		Assert.False(enemy);
 		Assert.False(marker);

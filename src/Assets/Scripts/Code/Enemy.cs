@@ -3,7 +3,7 @@ using UnityEngine;
 public class Enemy : MonoBehaviour {
 	public GameObject pointerPrefab, target, alliedPrefab;
 	public float strength = 0.3f;
-	public GameObject ttt;
+	public GameObject marker;
 
 	public static int numEnemies = 0; 
 	// Use this for initialization
@@ -21,9 +21,9 @@ public class Enemy : MonoBehaviour {
 		{
 			target = PlayerShipController.instance.gameObject;
 		}
-		Vector3 pos = ttt.transform.position;
+		Vector3 pos = marker.transform.position;
 		pos.y += 0.5f;
-		ttt.transform.position = pos;
+		marker.transform.position = pos;
 	}
 	
 	// Update is called once per frame
@@ -37,14 +37,14 @@ public class Enemy : MonoBehaviour {
 		GetComponent<Turret>().theHead.GetComponent<SpriteRenderer>().color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
 		numEnemies--;
 		Destroy(this);
-		Destroy(ttt);
+		Destroy(marker);
 	}
 
 	void FixedUpdate()
 	{
-		Vector2 dire = (target.transform.position - transform.position);
-		dire.Normalize();
-		dire.Scale(new Vector3(strength/3, strength/3, 0));
-		GetComponent<Rigidbody2D>().AddForce(dire);
+		Vector2 direction = (target.transform.position - transform.position);
+		direction.Normalize();
+		direction.Scale(new Vector3(strength/3, strength/3, 0));
+		GetComponent<Rigidbody2D>().AddForce(direction);
 	}
 }
