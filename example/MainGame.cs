@@ -112,7 +112,7 @@ public static class MainGame
 		var fieldBox = field.gameObject.AddComponent<BoxCollider2D>();
 		fieldBox.size = new Vector2(30, 8);
 		fieldBox.isTrigger = true;
-		field.bc = 6;
+		field.minCount = 6;
 		field.maxCount = 14;
 
 		Planet(pointer, "Home", 0, -3, 4).homePlanet = true;

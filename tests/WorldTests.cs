@@ -96,7 +96,7 @@ public class WorldTests
 		var field = Game.All<GenerateAsteroids>()[0];
 		var bounds = field.collider2D.bounds;
 		var asteroids = Game.Asteroids();
-		Assert.InRange(asteroids.Length, field.bc, field.maxCount - 1);
+		Assert.InRange(asteroids.Length, field.minCount, field.maxCount - 1);
 		foreach (var asteroid in asteroids)
 		{
 			var at = asteroid.transform;

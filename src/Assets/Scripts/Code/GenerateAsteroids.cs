@@ -3,13 +3,13 @@ using UnityEngine;
 public class GenerateAsteroids : MonoBehaviour 
 {
 	[Range(1, 255)]
-	public int bc;
+	public int minCount;
 	[Range(1, 255)]
 	public int maxCount;
 	// Use this for initialization
 	void Start () 
 	{
-		int asteroidNumber = Random.Range(bc, maxCount);
+		int asteroidNumber = Random.Range(minCount, maxCount);
 		for(int i = asteroidNumber; i > 0; i--)
 		{
 			GameObject go = WaveSystem.poolingSystem.Create();			
