@@ -105,7 +105,7 @@ public static class MainGame
 		waves.checkMarks = checkMarks;
 		waves.uncompletedCheckMark = blank;
 		waves.completedCheckMark = Art(32);
-		waves.thakns = thanks;
+		waves.thanks = thanks;
 		waves.asteroidPrefab = asteroid;
 
 		var field = Make("Asteroid field", 0, 22).AddComponent<GenerateAsteroids>();

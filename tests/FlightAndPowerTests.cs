@@ -99,7 +99,7 @@ public class FlightAndPowerTests
 		Assert.Equal("DEADLINE\n00:00", deadline.text);
 		Game.Do("wait 1.5");
 		Assert.Equal("FAILED\n00:00", deadline.text);
-		Assert.Equal(590, WaveSystem.instance.thakns.transform.position.y, 1);
+		Assert.Equal(590, WaveSystem.instance.thanks.transform.position.y, 1);
 	}
 
 	[Fact]
@@ -111,7 +111,7 @@ public class FlightAndPowerTests
 			planet.powered = true;
 		Game.Do("wait 5");
 		Assert.Equal("SCORE \n18:57", WaveSystem.instance.countdownText.text);
-		Assert.Equal(590, WaveSystem.instance.thakns.transform.position.y, 1);
+		Assert.Equal(590, WaveSystem.instance.thanks.transform.position.y, 1);
 		Assert.Equal(4, Game.Music.AudioLevel);
 	}
 

@@ -21,7 +21,7 @@ public class WaveSystem : MonoBehaviour {
 	public Sprite completedCheckMark;
 	public Sprite uncompletedCheckMark;
 
-    public Text thakns;
+    public Text thanks;
 	// Use this for initialization
 	void Start () {
         instance = this;
@@ -40,7 +40,7 @@ public class WaveSystem : MonoBehaviour {
 			countdownStarted = false;
 			countdownText.text = "SCORE \n" + Mathf.FloorToInt(countdown / 60).ToString("00") + ":" + Mathf.FloorToInt(countdown % 60).ToString("00");
 			iTween.ShakeRotation(countdownText.gameObject, iTween.Hash("amount", new Vector3(0,0,20), "time", 2f));
-            iTween.MoveBy(thakns.gameObject, iTween.Hash("time", 0.2f, "y", -110, "ease", iTween.EaseType.easeOutElastic));
+            iTween.MoveBy(thanks.gameObject, iTween.Hash("time", 0.2f, "y", -110, "ease", iTween.EaseType.easeOutElastic));
         }
 		iTween.MoveBy(theMark.gameObject, iTween.Hash("time", 0.2f, "y", -10, "ease", iTween.EaseType.easeInElastic));
 		iTween.MoveBy(theMark.gameObject, iTween.Hash("time", 0.2f, "y", 10, "delay", 0.2f,  "ease", iTween.EaseType.easeOutElastic));
@@ -66,7 +66,7 @@ public class WaveSystem : MonoBehaviour {
 			if(countdown <= 0) {
 				countdownStarted = false;
 
-                iTween.MoveBy(thakns.gameObject, iTween.Hash("time", 0.2f, "y", -110, "ease", iTween.EaseType.easeOutElastic));
+                iTween.MoveBy(thanks.gameObject, iTween.Hash("time", 0.2f, "y", -110, "ease", iTween.EaseType.easeOutElastic));
 				countdown = 0;
 				countdownText.text = "FAILED\n" + Mathf.FloorToInt(countdown / 60).ToString("00") + ":" + Mathf.FloorToInt(countdown % 60).ToString("00");
 			} else {
@@ -77,23 +77,23 @@ public class WaveSystem : MonoBehaviour {
 	
 	private void FireNextWave() {
 		var amount = Random.Range(3, 7);
-		for(var kamo = amount + (amount * difficulty); kamo > 0; kamo--) {
-			var newBullet = poolingSystem.Create();
+		for(var i = amount + (amount * difficulty); i > 0; i--) {
+			var asteroid = poolingSystem.Create();
 			
-			var spawnPos = new Vector2(Random.Range(collider.bounds.min.x, collider.bounds.max.x),Random.Range(collider.bounds.min.y, collider.bounds.max.y));;
+			var spawnPos = new Vector2(Random.Range(collider.bounds.min.x, collider.bounds.max.x),Random.Range(collider.bounds.min.y, collider.bounds.max.y));
 			
-			newBullet.transform.position = spawnPos;
-			newBullet.transform.Rotate(Vector3.forward, Random.Range(0, 360));
+			asteroid.transform.position = spawnPos;
+			asteroid.transform.Rotate(Vector3.forward, Random.Range(0, 360));
 			var scale = Random.Range(0.6f, 2.5f);
-			newBullet.transform.localScale = new Vector3(scale, scale, scale);
+			asteroid.transform.localScale = new Vector3(scale, scale, scale);
 
-			newBullet.rigidbody2D.mass *= scale; 
+			asteroid.rigidbody2D.mass *= scale; 
 			
-			newBullet.rigidbody2D.AddForce(-Vector2.up * Random.Range(7f,10f));
+			asteroid.rigidbody2D.AddForce(-Vector2.up * Random.Range(7f,10f));
 			
 			
 			
-			newBullet.rigidbody2D.AddTorque(Random.Range(0.1f,1));
+			asteroid.rigidbody2D.AddTorque(Random.Range(0.1f,1));
 		}
 		StartCountDown();
 	}
