@@ -42,10 +42,10 @@ public class MainMenuSystem : MonoBehaviour
 		iTween.MoveBy(backSmoke, iTween.Hash("time", 1.0f, "y",  1.5f, "delay", 3.0f));
 		iTween.MoveBy(frontLeftSmoke, iTween.Hash("time", 5.0f, "y",  1.5f));
 		iTween.MoveBy(frontRightSmoke, iTween.Hash("time", 5.0f, "y", 1.5f));
-		Invoke("Startz", 2.9f);
+		Invoke("Launch", 2.9f);
 	}
 
-	void Startz()
+	void Launch()
 	{
 		playerShip.GetComponent<PlayerShipController>().fakeLaunch = true;
 		playerShip.GetComponent<PlayerShipController>().enabled = true;		
