@@ -37,7 +37,7 @@ public class Turret : MonoBehaviour {
 		var allColliders = Physics2D.OverlapCircleAll(transform.position, range);
 
 		float dist2Target = 0;
-		Collider2D c2t = null;
+		Collider2D closestCollider = null;
 
 		foreach(var collider in allColliders) {
 			if(collider.GetComponent<Shootable>() == null)
@@ -52,13 +52,13 @@ public class Turret : MonoBehaviour {
 			float distance = Vector2.Distance(collider.transform.position, transform.position);
             if (dist2Target == 0 || distance < dist2Target)
             {
-                c2t = collider;
+                closestCollider = collider;
                 dist2Target = distance;
             }
 		}
-        if (c2t != null)
+        if (closestCollider != null)
         {
-            target = c2t.transform;
+            target = closestCollider.transform;
         }
         else
         {
