@@ -73,21 +73,21 @@ public class PlayerShipController : MonoBehaviour
 		backRightThruster.gameObject.SetActive (localDirection.y > 0f && localDirection.x < .2f);
 		backCenterThruster.gameObject.SetActive(localDirection.y > 0.0f && localDirection.x > -0.6f && localDirection.x < 0.6f);
 
-		int numBacksActive = 0;
+		int numThrustersActive = 0;
 		if (frontLeftThruster.gameObject.activeSelf)
-			numBacksActive++;
+			numThrustersActive++;
 		if (frontRightThruster.gameObject.activeSelf)
-			numBacksActive++;
+			numThrustersActive++;
 		if (backLeftThruster.gameObject.activeSelf)
-			numBacksActive++;
+			numThrustersActive++;
 		if (backRightThruster.gameObject.activeSelf)
-			numBacksActive++;
+			numThrustersActive++;
 		if (backCenterThruster.gameObject.activeSelf)
-			numBacksActive++;
+			numThrustersActive++;
 
-		thrustSound.volume = numBacksActive * .12f;
+		thrustSound.volume = numThrustersActive * .12f;
 
-		float strength = thrusterStrength + (numBacksActive*.5f);
+		float strength = thrusterStrength + (numThrustersActive*.5f);
 		newPosDelta.Scale(new Vector2(strength, strength));
 
 		rigidbody2D.AddForce(newPosDelta);
