@@ -70,13 +70,13 @@ public class RopeScript : MonoBehaviour {
 
 		powered = toggleOn;
 
-		var colorHex = powered ? new Color(0.13f, 0.62f, 0.31f, 1) : new Color(1f, 1f, 1f, 1);
-		line.SetColors(colorHex, colorHex);
+		var color = powered ? new Color(0.13f, 0.62f, 0.31f, 1) : new Color(1f, 1f, 1f, 1);
+		line.SetColors(color, color);
 	}
 
-	public void ValidatePower(bool power, AttachScript fattach) {
+	public void ValidatePower(bool power, AttachScript fromTarget) {
 		TogglePower(power);
-		var target = fattach == firstTarget ? secondTarget : firstTarget;
+		var target = fromTarget == firstTarget ? secondTarget : firstTarget;
 		target.ValidatePower(power);
 	}
 
@@ -123,9 +123,7 @@ public class RopeScript : MonoBehaviour {
 		
 		
 		for(int i=1; i<segments; i++) {
-			Vector3 dir = transform.position;
-			
-			segmentPos[i] =  dir;
+			segmentPos[i] = transform.position;
 			AddJointPhysics(i);
 		}
 
